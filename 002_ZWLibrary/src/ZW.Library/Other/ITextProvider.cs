@@ -1,0 +1,6 @@
+namespace Library
+{
+    public interface ITextProvider {
+        string get(string ID);
+    }
+}
