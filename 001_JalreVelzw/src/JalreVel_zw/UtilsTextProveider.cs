@@ -29,7 +29,7 @@ namespace Utilities
         {
             try
             {
-                var assembly = Assembly.UnsafeLoadFrom($"{Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location)}\\Base_LPx.dll");
+                var assembly = Assembly.UnsafeLoadFrom(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Base_LPx.dll"));
                 resourceManager = new ResourceManager("JalreVel.Properties.Resources", assembly);
             }
             catch(Exception ex)

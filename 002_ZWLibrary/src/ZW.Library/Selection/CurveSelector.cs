@@ -16,7 +16,7 @@ namespace ZWLibrary
         {
             _opt = new PromptEntityOptions(prompt);
             _opt.SetRejectMessage(rejectedMessage);
-            _opt.AddAllowedClass(typeof(ZwSoft.ZwCAD.DatabaseServices.Curve), true);
+            _opt.AddAllowedClass(typeof(ZwSoft.ZwCAD.DatabaseServices.Curve), false);
 
 
 
