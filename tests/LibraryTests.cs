@@ -78,6 +78,7 @@ namespace Tests
         public void StringHelpers()
         {
             Assert.Equal(new[] { "ab", "cd", "ef" }, "abcdef".Split(2));
+            Assert.Equal(new[] { "ab", "cd", "e" }, "abcde".Split(2));
             Assert.True("".IsEmpty());
             Assert.False("a".IsEmpty());
             Assert.Equal("cba", "abc".Reverse());

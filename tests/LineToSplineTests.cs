@@ -1,8 +1,6 @@
 using Utilities.LineToSpline;
 using Xunit;
-using ZwSoft.ZwCAD.ApplicationServices;
 using ZwSoft.ZwCAD.DatabaseServices;
-using ZwSoft.ZwCAD.EditorInput;
 using ZwSoft.ZwCAD.Geometry;
 using ZWLibrary;
 
@@ -24,12 +22,7 @@ namespace Tests
             return group;
         }
 
-        private static ObjectId[] CurvesAt(Point3d point)
-        {
-            var offset = new Vector3d(0.1, 0.1, 0.1);
-            var filter = new SelectionFilter(new[] { new TypedValue(0, "Curve") });
-            return Application.DocumentManager.MdiActiveDocument.Editor.SelectCrossingWindow(point - offset, point + offset, filter).Value.GetObjectIds();
-        }
+        private static ObjectIdCollection CurvesAt(Point3d point) => SSGet.GetCurves(point, 0.1);
 
         [Fact]
         public void LineBecomesSplineWithItsEndsLayerAndGroups()
@@ -62,7 +55,7 @@ namespace Tests
             string output = Session.Run(group.Handle + "\n" + spline.Handle + "\n\n", LineToSpline_cmd.Run);
             Assert.Equal(Prompt + "\nThe object selected cannot be converted to a spline." + Prompt + Prompt, output);
             Assert.False(line.IsErased);
-            Assert.Equal(new[] { line.Id }, CurvesAt(line.StartPoint));
+            Assert.Equal(new ObjectIdCollection { line.Id }, CurvesAt(line.StartPoint));
         }
     }
 }

@@ -125,12 +125,22 @@ namespace ZwSoft.ZwCAD.DatabaseServices
     public class Transaction : IDisposable
     {
         private readonly Database _database;
+        private readonly List<DBObject> _opened = new List<DBObject>();
 
         internal Transaction(Database database)
         {
             _database = database;
         }
-        public DBObject GetObject(ObjectId id, OpenMode mode, bool openErased = false) => id.Object;
+        public DBObject GetObject(ObjectId id, OpenMode mode, bool openErased = false)
+        {
+            DBObject obj = id.Object;
+            if (obj != null)
+            {
+                obj.IsWriteEnabled |= mode == OpenMode.ForWrite;
+                _opened.Add(obj);
+            }
+            return obj;
+        }
         public void AddNewlyCreatedDBObject(DBObject obj, bool add)
         {
             if (add && obj.ObjectId.IsNull)
@@ -139,9 +149,7 @@ namespace ZwSoft.ZwCAD.DatabaseServices
         public void Commit()
         {
         }
-        public void Dispose()
-        {
-        }
+        public void Dispose() => _opened.ForEach(obj => obj.IsWriteEnabled = false);
     }
 
     public abstract class DBObject
@@ -154,6 +162,7 @@ namespace ZwSoft.ZwCAD.DatabaseServices
         public ObjectId Id => ObjectId;
         public Handle Handle { get; internal set; }
         public bool IsErased { get; private set; }
+        public bool IsWriteEnabled { get; internal set; }
         public ResultBuffer XData
         {
             set
@@ -182,6 +191,9 @@ namespace ZwSoft.ZwCAD.DatabaseServices
         public void Erase() => IsErased = true;
         public void UpgradeOpen()
         {
+            if (IsWriteEnabled)
+                throw new Runtime.Exception(ErrorStatus.WasOpenForWrite);
+            IsWriteEnabled = true;
         }
         public ObjectIdCollection GetPersistentReactorIds() => new ObjectIdCollection(_reactors.ToArray());
         internal void AddPersistentReactor(ObjectId id) => _reactors.Add(id);

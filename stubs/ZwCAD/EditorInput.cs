@@ -105,11 +105,10 @@ namespace ZwSoft.ZwCAD.EditorInput
         }
         private PromptSelectionResult Select(SelectionFilter filter, Func<Entity, bool> test)
         {
-            string name = (string)filter.Values.First(v => v.TypeCode == 0).Value;
+            string[] names = ((string)filter.Values.First(v => v.TypeCode == 0).Value).Split(',');
             var space = (BlockTableRecord)_database.CurrentSpaceId.Object;
-            return new PromptSelectionResult(space.Entities.Where(id => !id.Object.IsErased && IsNamed(id.Object.GetType(), name) && test((Entity)id.Object)).ToArray());
+            return new PromptSelectionResult(space.Entities.Where(id => !id.Object.IsErased && names.Contains(id.Object.GetType().Name, StringComparer.OrdinalIgnoreCase) && test((Entity)id.Object)).ToArray());
         }
-        private static bool IsNamed(Type type, string name) => type != null && (string.Equals(type.Name, name, StringComparison.OrdinalIgnoreCase) || IsNamed(type.BaseType, name));
         private static bool Inside(Point3d p, Point3d a, Point3d b) => Between(p.X, a.X, b.X) && Between(p.Y, a.Y, b.Y) && Between(p.Z, a.Z, b.Z);
         private static bool Between(double value, double a, double b) => Math.Min(a, b) <= value && value <= Math.Max(a, b);
     }

@@ -11,7 +11,8 @@ namespace ZwSoft.ZwCAD.Runtime
         InvalidOwnerObject,
         InvalidInput,
         UnknownHandle,
-        RegAppIdNotFound
+        RegAppIdNotFound,
+        WasOpenForWrite
     }
 
     public class Exception : System.Exception

@@ -59,7 +59,7 @@ namespace ZWLibrary
                 Document doc = Application.DocumentManager.MdiActiveDocument;
                 Database db = doc.Database;
 
-                RegAppTable rat = (RegAppTable)tr.GetObject(db.RegAppTableId,OpenMode.ForWrite, false); 
+                RegAppTable rat = (RegAppTable)tr.GetObject(db.RegAppTableId,OpenMode.ForRead, false); 
                 if(!rat.Has(regAppName))
                 {
                     rat.UpgradeOpen();

@@ -17,7 +17,7 @@ namespace ZWLibrary
         internal static ObjectIdCollection GetCurves(Point3d p1, Point3d p2)
         {
             TypedValue[] tValue = new TypedValue[1];
-            tValue.SetValue(new TypedValue(0, "Curve"), 0);
+            tValue.SetValue(new TypedValue(0, "ARC,CIRCLE,ELLIPSE,LINE,LWPOLYLINE,POLYLINE,SPLINE"), 0);
             SelectionFilter Filter = new SelectionFilter(tValue);
 
             ObjectIdCollection collection = WindowByFilter(p1, p2, Filter);
