@@ -41,7 +41,7 @@ namespace Utilities.LineToSpline
     }
     public class LineToSpline_cmd
     {
-        private ITextProvider _textProveider;
+        private ITextProvider _textProvider;
         private ObjectId Selected;
         private Spline spline;
         private Transaction _tr;
@@ -58,9 +58,9 @@ namespace Utilities.LineToSpline
 
             lineToSpline_cmd.Finalize();
         }
-        private LineToSpline_cmd(ITextProvider textProveider)
+        private LineToSpline_cmd(ITextProvider textProvider)
         {
-            _textProveider = textProveider;
+            _textProvider = textProvider;
         }
         protected ErrorStatus Initialize()
         {
@@ -77,7 +77,7 @@ namespace Utilities.LineToSpline
             ObjectId selected;
             while (true)
             {
-                curveSelector = new CurveSelector(_textProveider.get("IDS_SelectLineToConverToSpline_prompt"), _textProveider.get("IDS_SelectLineToConverToSpline_invalidEntityWarning"));
+                curveSelector = new CurveSelector(_textProvider.get("IDS_SelectLineToConverToSpline_prompt"), _textProvider.get("IDS_SelectLineToConverToSpline_invalidEntityWarning"));
                 result = curveSelector.Evaluate();
                 if (result != ErrorStatus.OK)
                     return result;

@@ -53,9 +53,9 @@ namespace ZWLibrary
 			Point3dCollection fitCurvePoints = new Point3dCollection();
 			fitCurvePoints.Add(P1);
 			fitCurvePoints.Add(P2);
-			Vector3d startTanget = P2 - P1;
+			Vector3d startTangent = P2 - P1;
 			Vector3d endTangent = P2 - P1;
-			result = new Spline(fitCurvePoints, startTanget, endTangent, 4, 0);
+			result = new Spline(fitCurvePoints, startTangent, endTangent, 4, 0);
 			result.PurgeFitData();
 			ErrorStatus e;
 			if ((e=ZWDrawer.Add(result,tr,space)) != ErrorStatus.OK)
