@@ -17,6 +17,7 @@ namespace ZwSoft.ZwCAD.DatabaseServices
 
     public enum DxfCode
     {
+        Start = 0,
         ExtendedDataRegAppName = 1001
     }
 

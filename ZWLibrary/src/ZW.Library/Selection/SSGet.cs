@@ -17,12 +17,10 @@ namespace ZWLibrary
         internal static ObjectIdCollection GetCurves(Point3d p1, Point3d p2)
         {
             TypedValue[] tValue = new TypedValue[1];
-            tValue.SetValue(new TypedValue(0, "ARC,CIRCLE,ELLIPSE,LINE,LWPOLYLINE,POLYLINE,SPLINE"), 0);
+            tValue.SetValue(new TypedValue((int)DxfCode.Start, "ARC,CIRCLE,ELLIPSE,LINE,LWPOLYLINE,POLYLINE,SPLINE"), 0);
             SelectionFilter Filter = new SelectionFilter(tValue);
 
-            ObjectIdCollection collection = WindowByFilter(p1, p2, Filter);
-            
-            return collection;
+            return WindowByFilter(p1, p2, Filter);
 
         }
         internal static ObjectIdCollection WindowByFilter(Point3d p1, Point3d p2, SelectionFilter filter)
