@@ -42,11 +42,7 @@ namespace ZWLibrary
 			Database db = ZwSoft.ZwCAD.DatabaseServices.HostApplicationServices.WorkingDatabase;
 			mt.TextStyleId = db.Textstyle;
 
-			ErrorStatus e;
-			if ((e=ZWDrawer.Add(mt, out marker,tr,space)) != ErrorStatus.OK)
-				return e;
-
-			return ErrorStatus.OK;
+			return ZWDrawer.Add(mt, out marker,tr,space);
 		}
 		public static ErrorStatus AddSpline(Point3d P1, Point3d P2, out Spline result, Transaction tr, ObjectId space)
 		{
@@ -57,10 +53,7 @@ namespace ZWLibrary
 			Vector3d endTangent = P2 - P1;
 			result = new Spline(fitCurvePoints, startTangent, endTangent, 4, 0);
 			result.PurgeFitData();
-			ErrorStatus e;
-			if ((e=ZWDrawer.Add(result,tr,space)) != ErrorStatus.OK)
-				return e;
-			return ErrorStatus.OK;
+			return ZWDrawer.Add(result,tr,space);
 		}
 
 		public static ErrorStatus Add(Entity entity, Transaction tr, ObjectId space)

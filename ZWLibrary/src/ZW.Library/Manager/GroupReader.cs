@@ -24,8 +24,7 @@ namespace ZWLibrary
                 DBObject obj = trans.GetObject(ID, (OpenMode.ForRead), false);
                 if (obj is Group)
                 {
-                    Group mGroup = obj as Group;
-                    Collect.Add(mGroup.ObjectId);
+                    Collect.Add(obj.ObjectId);
 
                 }
             }

@@ -12,7 +12,6 @@ namespace ZWLibrary
         public static void Save(ObjectId id, ResultBuffer rb, string AppName)
         {
             Document doc = Application.DocumentManager.MdiActiveDocument;
-            Editor ed = doc.Editor;
             using (Transaction tr = doc.TransactionManager.StartTransaction())
             {
                 Save(id, rb, AppName, tr);
@@ -26,7 +25,7 @@ namespace ZWLibrary
 
             AddRegAppTableRecord(AppName, tr);
 
-            DBObject obj = tr.GetObject(id, OpenMode.ForWrite) as DBObject;
+            DBObject obj = tr.GetObject(id, OpenMode.ForWrite);
             if (obj == null)
             {
                 return ErrorStatus.NullObjectPointer;
@@ -40,7 +39,7 @@ namespace ZWLibrary
         {
 
 
-            DBObject obj = tr.GetObject(id, OpenMode.ForWrite) as DBObject;
+            DBObject obj = tr.GetObject(id, OpenMode.ForWrite);
             if (obj == null)
             {
                 return ErrorStatus.NullObjectPointer;
@@ -80,9 +79,6 @@ namespace ZWLibrary
         private static void AddRegAppTableRecord(string regAppName)
         {
             Document doc = Application.DocumentManager.MdiActiveDocument;
-            Editor ed = doc.Editor;
-
-            Database db = doc.Database;
 
             using (Transaction tr = doc.TransactionManager.StartTransaction())
             {
@@ -94,7 +90,6 @@ namespace ZWLibrary
         public static ResultBuffer Get(ObjectId id, string Label)
         {
             Document doc = Application.DocumentManager.MdiActiveDocument;
-            Editor ed = doc.Editor;
             using (Transaction tr = doc.TransactionManager.StartTransaction())
             {
                 ResultBuffer rb = Get(id, Label, tr);
@@ -106,19 +101,11 @@ namespace ZWLibrary
         {
             DBObject obj = tr.GetObject(id, OpenMode.ForRead);
 
-            ResultBuffer rb = obj.GetXDataForApplication(Label);
-            if(rb!=null)
-                return rb;
-
-            return null;
+            return obj.GetXDataForApplication(Label);
         }
         public static ResultBuffer Get(DBObject obj, string Label)
         {
-            ResultBuffer rb = obj.GetXDataForApplication(Label);
-            if (rb != null)
-                return rb;
-
-            return null;
+            return obj.GetXDataForApplication(Label);
         }
     }
 }

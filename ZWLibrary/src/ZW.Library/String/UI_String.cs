@@ -39,9 +39,7 @@ namespace Library
             f.NumberDecimalDigits = precision;
             f.NumberGroupSeparator = "";
 
-            string fmt = "F" ;
-
-            return val.ToString(fmt,f);
+            return val.ToString("F", f);
 
         }
     }
