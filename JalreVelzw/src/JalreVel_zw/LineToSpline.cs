@@ -64,25 +64,19 @@ namespace Utilities.LineToSpline
         }
         protected ErrorStatus Initialize()
         {
-            var result = askForLine();
-            if (result != ErrorStatus.OK)
-                return result;
-
-            return ErrorStatus.OK;
+            return askForLine();
         }
         private ErrorStatus askForLine()
         {
             CurveSelector curveSelector;
             ErrorStatus result;
-            ObjectId selected;
             while (true)
             {
                 curveSelector = new CurveSelector(_textProvider.get("IDS_SelectLineToConverToSpline_prompt"), _textProvider.get("IDS_SelectLineToConverToSpline_invalidEntityWarning"));
                 result = curveSelector.Evaluate();
                 if (result != ErrorStatus.OK)
                     return result;
-                selected = curveSelector.Selected;
-                if (selected.ObjectClass.Name == "AcDbLine") break;
+                if (curveSelector.Selected.ObjectClass.Name == "AcDbLine") break;
             }
             Selected = curveSelector.Selected;
             return ErrorStatus.OK;
