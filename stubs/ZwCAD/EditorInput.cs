@@ -105,7 +105,7 @@ namespace ZwSoft.ZwCAD.EditorInput
         }
         private PromptSelectionResult Select(SelectionFilter filter, Func<Entity, bool> test)
         {
-            string[] names = ((string)filter.Values.First(v => v.TypeCode == 0).Value).Split(',');
+            string[] names = ((string)filter.Values.First(v => v.TypeCode == (int)DxfCode.Start).Value).Split(',');
             var space = (BlockTableRecord)_database.CurrentSpaceId.Object;
             return new PromptSelectionResult(space.Entities.Where(id => !id.Object.IsErased && names.Contains(id.Object.GetType().Name, StringComparer.OrdinalIgnoreCase) && test((Entity)id.Object)).ToArray());
         }
